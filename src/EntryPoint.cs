@@ -90,13 +90,12 @@ namespace Plugin
 
         private static void AddIikoTags(Sentry.Serilog.SentrySerilogOptions item)
         {
-            var                HostTerminal = PluginContext.Operations.GetHostTerminal();
-            var defaultTags = item.DefaultTags;
-            defaultTags.Add("TerminalId",       HostTerminal.Id.ToString());
-            defaultTags.Add("TerminalName",     HostTerminal.Name);
+            var                hostTerminal = PluginContext.Operations.GetHostTerminal();
+            item.DefaultTags.Add("TerminalId",       hostTerminal.Id.ToString());
+            item.DefaultTags.Add("TerminalName",     hostTerminal.Name);
             var                restaurant   = PluginContext.Operations.GetHostRestaurant();
-            defaultTags.Add("RestaurantName",   restaurant.Name);
-            defaultTags.Add("DepartmentCode",   restaurant.DepartmentCode);
+            item.DefaultTags.Add("RestaurantName",   restaurant.Name);
+            item.DefaultTags.Add("DepartmentCode",   restaurant.DepartmentCode);
         }
 
         public void Dispose()
